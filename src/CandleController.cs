@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class CandleController : MonoBehaviour
+{
+    #region Collision Detection
+
+    private void OnTriggerEnter(Collider other)
+    {
+        if (other.gameObject.CompareTag("Player"))
+        {
+            if (GameController.instance)
+                GameController.instance.EndConditionMeet(true);
+            gameObject.SetActive(false);
+        }
+    }
+    #endregion
+}

@@ -1,0 +1,6 @@
+namespace UnityEngine.PostProcessing
+{
+    public sealed class TrackballGroupAttribute : PropertyAttribute
+    {
+    }
+}
