@@ -134,9 +134,9 @@ public class MouseController : MonoBehaviour
         float angle = Mathf.DeltaAngle(camEulerAngles.y, currentEulerAngles.y);
 
         if (angle < 10)
-            currentEulerAngles.y -= rotateSpeed * Time.deltaTime;
-        else if (angle > 10)
             currentEulerAngles.y += rotateSpeed * Time.deltaTime;
+        else if (angle > 10)
+            currentEulerAngles.y -= rotateSpeed * Time.deltaTime;
 
         transform.eulerAngles = currentEulerAngles;
     }
