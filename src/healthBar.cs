@@ -42,6 +42,7 @@ public class healthBar : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-
+        if (GameController.instance)
+            text.text = "Light Strength: " + GameController.instance.poolLights;
     }
 }
