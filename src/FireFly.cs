@@ -51,6 +51,8 @@ public class FireFly : MonoBehaviour
         spawnLocation = new Vector3(rand.x, spawnHeight, rand.y) + spawnLocation;
 
         transform.position = spawnLocation;
+
+        newGoal();
     }
     #endregion
 
@@ -62,7 +64,7 @@ public class FireFly : MonoBehaviour
             return;
         }
 
-        transform.position += transform.forward * Time.fixedDeltaTime * speed;
+        transform.position += transform.forward * Time.deltaTime * speed;
 
         Quaternion current = Quaternion.LookRotation(transform.forward, Vector3.up);
         Quaternion goalRot = Quaternion.LookRotation(goal - transform.position, Vector3.up);

@@ -77,7 +77,8 @@ public class GameController : MonoBehaviour
 
     private void OnDestroy()
     {
-        rInstance = null;
+        if (rInstance == this)
+            rInstance = null;
     }
 
     private void Update()

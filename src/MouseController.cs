@@ -42,7 +42,8 @@ public class MouseController : MonoBehaviour
 
     private void OnDestroy()
     {
-        rInstance = null;
+        if (rInstance == this)
+            rInstance = null;
     }
 
     const string hor = "Horizontal";
@@ -133,9 +134,9 @@ public class MouseController : MonoBehaviour
 
         float angle = Mathf.DeltaAngle(camEulerAngles.y, currentEulerAngles.y);
 
-        if (angle < 10)
+        if (angle < 0)
             currentEulerAngles.y += rotateSpeed * Time.deltaTime;
-        else if (angle > 10)
+        else if (angle > 0)
             currentEulerAngles.y -= rotateSpeed * Time.deltaTime;
 
         transform.eulerAngles = currentEulerAngles;

@@ -39,7 +39,8 @@ public class SceneLoader : MonoBehaviour
 
     private void OnDestroy()
     {
-        rInstance = null;
+        if (rInstance == this)
+            rInstance = null;
     }
 
     private void Start()

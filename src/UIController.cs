@@ -31,7 +31,8 @@ public class UIController : MonoBehaviour
 
     private void OnDestroy()
     {
-        rInstance = null;
+        if (rInstance == this)
+            rInstance = null;
     }
 
     void Start()

@@ -55,8 +55,8 @@ public class GameSceneTests : EngineTest
         Vector3 position = fly.position, forward = fly.forward;
         Quaternion heading = fly.rotation;
         Scenes.Run(1);
-        Assert.Equal(0, (fly.position - (position + forward * 0.04f)).magnitude, 4);
-        Quaternion toGoal = Quaternion.LookRotation(new Vector3() - fly.position, Vector3.up);
+        Assert.Equal(0, (fly.position - (position + forward * (2 / 60f))).magnitude, 4);
+        Quaternion toGoal = Quaternion.LookRotation(Field<Vector3>(fly.GetComponent<FireFly>(), "goal") - fly.position, Vector3.up);
         Assert.True(Quaternion.Angle(fly.rotation, toGoal) < Quaternion.Angle(heading, toGoal));
 
         mouse.position = new Vector3(100, 0, 100);
@@ -64,6 +64,7 @@ public class GameSceneTests : EngineTest
         Assert.False(flies[0].activeInHierarchy);
         Scenes.Run(300);
         Assert.True(flies[0].activeInHierarchy);
+        Assert.InRange((Field<Vector3>(fly.GetComponent<FireFly>(), "goal") - mouse.position).magnitude, 0, 2);
     }
 
     [Fact]
@@ -71,6 +72,7 @@ public class GameSceneTests : EngineTest
     {
         NewGame();
         Scenes.Run(1);
+        new GameObject().AddComponent<MouseController>();
         Transform mouse = MouseController.instance.transform;
         Rigidbody body = mouse.GetComponent<Rigidbody>();
         GameObject.FindGameObjectWithTag("PlayerCamera").transform.eulerAngles = new Vector3(20, 90, 0);
@@ -84,6 +86,9 @@ public class GameSceneTests : EngineTest
         Assert.Equal(0, Mathf.DeltaAngle(0, mouse.eulerAngles.x), 3);
         Assert.Equal(0, Mathf.DeltaAngle(0, mouse.eulerAngles.z), 3);
         Assert.True(mouse.localScale.y < 1 && mouse.localScale.x > 1);
+        mouse.eulerAngles = new Vector3(0, 90, 0);
+        Scenes.Run(1);
+        Assert.Equal(0, Mathf.DeltaAngle(mouse.eulerAngles.y, 90), 3);
 
         Input.axes["Vertical"] = 0;
         Input.buttons.Add("Jump");

@@ -105,7 +105,16 @@ public class GameTests : EngineTest
         Assert.True(UIController.instance);
 
         List<string> loaded = new List<string>();
-        Engine.scenes["A"] = () => loaded.Add("A");
+        Engine.scenes["A"] = () =>
+        {
+            loaded.Add("A");
+            new GameObject().AddComponent<SceneLoader>();
+            new GameObject().AddComponent<GameController>();
+            new GameObject().AddComponent<UIController>();
+        };
+        SceneLoader loader = SceneLoader.instance;
+        GameController game = GameController.instance;
+        UIController ui = UIController.instance;
         Engine.scenes["B"] = () => loaded.Add("B");
         Animator loadingAnim = Field<Animator>(SceneLoader.instance, "loadingAnim");
         SceneLoader.instance.AsyncSceneLoader(new[] { "A" }, new string[0]);
@@ -115,6 +124,9 @@ public class GameTests : EngineTest
         Scenes.Run(2);
 
         Assert.Equal(new[] { "A", "B" }, loaded);
+        Assert.Same(loader, SceneLoader.instance);
+        Assert.Same(game, GameController.instance);
+        Assert.Same(ui, UIController.instance);
         Assert.False(loadingAnim.GetBool("Active"));
     }
 }

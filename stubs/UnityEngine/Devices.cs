@@ -8,8 +8,6 @@ namespace UnityEngine
     {
         public static float deltaTime { get; internal set; }
 
-        public static float fixedDeltaTime { get; set; } = 0.02f;
-
         public static float timeSinceLevelLoad { get; internal set; }
     }
 
