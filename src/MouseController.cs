@@ -72,8 +72,7 @@ public class MouseController : MonoBehaviour
 
         if (Input.GetButton(jump) && !jumped)
         {
-            Vector3 jumpForce = transform.up * this.jumpForce;
-            mouseBody.AddForce(jumpForce);
+            mouseBody.AddForce(transform.up * jumpForce);
             jumped = true;
         }
     }
