@@ -18,11 +18,11 @@ public class healthBar : MonoBehaviour
 
         can.GetComponent<Canvas>().renderMode = RenderMode.ScreenSpaceOverlay;
 
-        GameObject text = new GameObject();
-        text.transform.parent = can.transform;
-        text.AddComponent<Text>();
+        GameObject textObject = new GameObject();
+        textObject.transform.parent = can.transform;
+        textObject.AddComponent<Text>();
 
-        this.text = text.GetComponent<Text>();
+        this.text = textObject.GetComponent<Text>();
         this.text.font = arial;
         this.text.text = "Light Strength: ";
         this.text.fontSize = 14;
